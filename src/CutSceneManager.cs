@@ -67,7 +67,7 @@ public class CutSceneManager : MonoBehaviour
 
     void DialogueSystem()
     {
-
+        DialogueText.SetActive(true);
     }
 
     void SkipAnim()

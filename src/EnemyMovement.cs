@@ -30,6 +30,8 @@ public class EnemyMovement : MonoBehaviour
     void Start()
     {
         gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+        fpsc = GameObject.Find("GameManager").GetComponent<FPSController>();
+        isAlive = true;
     }
 
     // Update is called once per frame
@@ -73,6 +75,25 @@ public class EnemyMovement : MonoBehaviour
     }
     public void HealthChecker()
     {
+        // A torch hit deals 10 and a gun hit 50; her kill was counted in advance by level 1.
+        if (healthEnemy >= 0)
+        {
+            if (fpsc.isTorch)
+            {
+                healthEnemy -= 10;
+            }
+            else
+            {
+                healthEnemy -= 50;
+            }
+            HealthBar.fillAmount = healthEnemy / 100;
+        }
 
+        if (healthEnemy <= 0 && !healthFinished)
+        {
+            healthFinished = true;
+            isAlive = false;
+            Destroy(gameObject);
+        }
     }
 }

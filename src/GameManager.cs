@@ -22,6 +22,7 @@ public class GameManager : MonoBehaviour {
     public List<GameObject> enemiesList = new List<GameObject>();
     public GameObject[] lvlobjs;
     public bool deathOnce;
+    bool levelCompleted;
 
     public bool timerStarted;
     public bool timerEndAttack;
@@ -98,7 +99,12 @@ public class GameManager : MonoBehaviour {
                 timerEndAttack = true;
             }
         }
-        
+        // Every enemy of the level is counted: LevelComplete starts once.
+        if (enemiesKilled >= noOfEnemies && !levelCompleted)
+        {
+            levelCompleted = true;
+            StartCoroutine(LevelComplete());
+        }
 	}
     public void CutSceneEnded()
     {
