@@ -71,7 +71,7 @@ public static class Commands
     }
 
     // An object as GameObject.Find names it, or by its path, active or not.
-    static GameObject Lookup(string name) =>
+    public static GameObject Lookup(string name) =>
         GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(o => ("/" + PathOf(o)).EndsWith("/" + name));
 
     static string PathOf(GameObject o) => o.transform.parent == null ? o.name : PathOf(o.transform.parent.gameObject) + "/" + o.name;

@@ -130,7 +130,7 @@ public static class Scenes
         };
 
         // The player: its camera with the Cube marker beside it, the hand with flashlight and gun.
-        var player = Obj("Player", active: false);
+        var player = Obj("Player", null, 50, 0, 0, false);
         player.tag = "Player";
         player.AddComponent<FirstPersonController>();
         Box(player, 1, 2, 1, false);
