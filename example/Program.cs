@@ -32,6 +32,12 @@ public static class Commands
         line = line.Split('#')[0].Trim();
         if (line == "") return;
         Console.WriteLine("> " + line);
+        try { Dispatch(line); }
+        catch (FormatException) { Console.WriteLine("bad value in: " + line); }
+    }
+
+    static void Dispatch(string line)
+    {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var target = words.Length > 1 ? Lookup(words[1]) : null;
         if (words[0] == "wait" && words.Length == 2)
