@@ -240,9 +240,9 @@ public static class Scenes
             var enemies = gm.Enemies[n - 1] = Obj("Enemies", level);
             if (n == 1)
             {
-                var cube = Obj("CubeOBJ", level, -15, 0, -20);
-                Box(cube, 1, 1, 1, false);
                 var girl = Obj("GirlGhost", enemies, -15, 0, 0, false);
+                var cube = Obj("CubeOBJ", enemies, -15, 0, -20);
+                Box(cube, 1, 1, 1, false);
                 girl.tag = "girlghost";
                 girl.AddComponent<SphereCollider>().radius = 5;
                 girl.GetComponent<SphereCollider>().isTrigger = true;
@@ -265,7 +265,7 @@ public static class Scenes
                     ghost.AddComponent<Enemy2Movement>();
                 }
             }
-            var scare = Obj("ScareTrigger", enemies, 0, 0, -6);
+            var scare = Obj("ScareTrigger", level, 0, 0, -6);
             Box(scare, 2, 2, 2, true);
             scare.AddComponent<EnemyTrigger>();
             Obj("Scare", scare, active: false);

@@ -23,7 +23,7 @@ public class GameTests : Play
         Assert.Contains("MusicManager plays StopWatch", Output);
         Assert.Same(Obj("Level3/Checkpoints"), Gm.checkpoints);
         Assert.Equal(new[] { "Level3/Enemies/Ghost1", "Level3/Enemies/Ghost2" }.Select(Obj), Gm.enemiesList);
-        Assert.Equal(3, Gm.noOfEnemies);
+        Assert.Equal(2, Gm.noOfEnemies);
         Assert.Contains("Ads: banner hidden", Output);
     }
 
@@ -301,14 +301,14 @@ public class GameTests : Play
         Assert.False(Active("Level2/Checkpoints/Checkpoint2"));
         Do("set GameManager FPSController.yValue -1", "wait 1");
         Assert.Equal(1, Gm.enemiesKilled);
-        Assert.True(Active("Level2/Enemies/ScareTrigger/Scare"));
-        float z = Obj("Level2/Enemies/ScareTrigger").transform.position.z;
+        Assert.True(Active("Level2/ScareTrigger/Scare"));
+        float z = Obj("Level2/ScareTrigger").transform.position.z;
         Do("wait 1.6");
-        Assert.True(Obj("Level2/Enemies/ScareTrigger").transform.position.z > z);
+        Assert.True(Obj("Level2/ScareTrigger").transform.position.z > z);
         Assert.True(Active("Level2/LevelObject"));
         Assert.Contains("OtherSounds plays LevelObjectSound", Output);
         Do("wait 0.6");
-        Assert.Null(Obj("Level2/Enemies/ScareTrigger"));
+        Assert.Null(Obj("Level2/ScareTrigger"));
         Do("wait 0.6", "set GameManager FPSController.yValue 0");
         Assert.True(Get<AudioSource>("Level2/CreepySound").isPlaying);
     }
