@@ -159,7 +159,7 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<T> Active<T>() where T : Component =>
+        internal static IEnumerable<T> Active<T>() =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
     }
 }

@@ -26,8 +26,7 @@ namespace UnityEngine
         public static void Destroy(Object o, float t = 0f) => Engine.destroys.Add((Engine.time + t, o));
         public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
         public static void DontDestroyOnLoad(Object o) => Engine.kept.Add((GameObject)o);
-        public static T FindObjectOfType<T>() =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() => Engine.Active<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object
@@ -74,7 +73,7 @@ namespace UnityEngine
         // Finds an active object by name, or by its path from a root object.
         public static GameObject Find(string name)
         {
-            foreach (var go in Engine.objects.ToList())
+            foreach (var go in Engine.objects)
             {
                 if (!go.activeInHierarchy) continue;
                 if (!name.Contains('/') && go.name == name) return go;
