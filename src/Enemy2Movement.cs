@@ -136,8 +136,12 @@ public class Enemy2Movement : MonoBehaviour
         // Damage lands when the attack clip ends, even if the player has moved away meanwhile.
         yield return new WaitForSeconds(anims["Attack"].length);
         isAttacking = true;
-        HurtSound();
-        fpsc.PlayerHealthChecker();
+        // A ghost killed while the clip played deals no damage.
+        if (isAlive)
+        {
+            HurtSound();
+            fpsc.PlayerHealthChecker();
+        }
     }
 
     void HurtSound()

@@ -111,6 +111,11 @@ public class FPSController : MonoBehaviour
             PickupsChecking(hit);
             EnemyChecking(hit);
         }
+        else
+        {
+            crosshair.color = Color.white;
+            pickupButton.SetActive(false);
+        }
 
         Debug.DrawRay(Camera.main.transform.position, Camera.main.transform.TransformDirection(Vector3.forward) * raycastRange, Color.red);
     }
@@ -276,7 +281,7 @@ public class FPSController : MonoBehaviour
     {
         flastLight.GetComponent<Light>().intensity = tempIntensity;
 
-        if (batteryLevel <= 0f)
+        if (batteryDrained)
         {
             flastLight.transform.GetChild(1).gameObject.GetComponent<MeshRenderer>().enabled = true;
         }
@@ -399,8 +404,8 @@ public class FPSController : MonoBehaviour
             shootButton.SetActive(false);
         }
 
-        // The boost button returns only while battery remains.
-        if (batteryLevel > 0)
+        // The boost button returns only while the battery is not drained.
+        if (!batteryDrained)
         {
             powerButton.SetActive(true);
         }

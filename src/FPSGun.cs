@@ -153,8 +153,8 @@ public class FPSGun : MonoBehaviour {
         Invoke("DisableMuzzle", 0.02f);
         RaycastHit hit;
 
-        // The count, animation and isShooting are all set only when the ray hits a collider, so a
-        // shot into empty space spends no round and starts no wait.
+        // The ray only decides what is hit; a shot into empty space still spends a round and
+        // starts the wait.
         if(Physics.Raycast(shootingPoint.transform.position, shootingPoint.transform.TransformDirection(Vector3.forward) * 500, out hit)) {
 
             Debug.DrawRay(shootingPoint.transform.position, shootingPoint.transform.TransformDirection(Vector3.forward) * 500, Color.red);
@@ -175,7 +175,7 @@ public class FPSGun : MonoBehaviour {
                     hit.collider.gameObject.GetComponent<Enemy2Movement>().HealthChecker();
                 }
             }
-
+        }
 
             bulletShooted = bulletShooted + 1;
             
@@ -192,7 +192,6 @@ public class FPSGun : MonoBehaviour {
 
             // Now wait till the animation ends..
             StartCoroutine(WaitAfterShoot());
-        }
      }
 
      void DisableMuzzle() {

@@ -32,6 +32,7 @@ public class LoadingManager : MonoBehaviour
             // Progress reaches 0.9 before activation, so dividing by 0.9 maps it to 0..1; e.g.
             // 0.45 gives 0.5.
             tempFillamount = Mathf.Clamp01(operation.progress / 0.9f);
+            loadingBar.fillAmount = tempFillamount;
             yield return null;
         }
     }

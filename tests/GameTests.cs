@@ -160,6 +160,7 @@ public class GameTests : Play
         Assert.Equal(3, Get<Light>("Flashlight").intensity);
         Assert.False(Fps.batteryDrained);
         Assert.True(Active("PowerButton"));
+        Assert.True(Get<MeshRenderer>("Flashlight/Bulb").enabled);
     }
 
     [Fact]
@@ -176,6 +177,8 @@ public class GameTests : Play
         Do("click GameManager FPSController.PickupButtonClicked", "wait 0.1");
         Assert.Null(Obj("Level2/Bullets"));
         Assert.Equal(21, Get<FPSGun>("Gun").magazine);
+        Assert.False(Active("PickupButton"));
+        Assert.Equal(Color.white.ToString(), Get<Image>("Crosshair").color.ToString());
     }
 
     [Fact]
@@ -240,8 +243,10 @@ public class GameTests : Play
         Assert.False(ghost.isAlive);
         Assert.Equal(1, Gm.enemiesKilled);
         Assert.True(Gm.timerStarted);
+        float health = Fps.playerHealth;
         Do("wait 1.6");
         Assert.Null(Obj("Level2/Enemies/Ghost1"));
+        Assert.Equal(health, Fps.playerHealth);
         Do("wait 12");
         Assert.False(other.autoAttack);
         Do("wait 2");

@@ -96,6 +96,13 @@ public class MenuTests : Play
         Assert.Equal("Loading", Engine.Scene);
         Do("wait 0.6");
         Assert.Equal("MainGame", Engine.Scene);
+
+        // LoadingManager, the same job under another name, fills its bar as the scene loads.
+        var bar = new GameObject("LoadingBar").AddComponent<Image>();
+        bar.fillAmount = 0;
+        new GameObject("LoadingManager").AddComponent<LoadingManager>().loadingBar = bar;
+        Do("wait 2.5");
+        Assert.True(bar.fillAmount > 0);
     }
 
     [Fact]
