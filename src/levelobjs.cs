@@ -34,9 +34,8 @@ public class levelobjs : MonoBehaviour {
             if (col.gameObject.tag == "Player" && this.gameObject.name == "girl")
             {
                 gameObject.GetComponent<BoxCollider>().enabled = false;
-                GameObject gameFab = gameObject.transform.parent.gameObject;
                 // In level 1 the parent's second child is shown instead of a level object.
-                gameFab.gameObject.transform.GetChild(1).gameObject.SetActive(true);
+                gameObject.transform.parent.GetChild(1).gameObject.SetActive(true);
                 gameObject.SetActive(false);
             }
             if (col.gameObject.tag == "Player" && this.gameObject.name == "ghost")
