@@ -55,8 +55,8 @@ public class GameManager : MonoBehaviour {
             GetComponent<CutSceneManager>().enabled = false;
             fpsPlayer.SetActive(true);
             canvas.SetActive(true);
-            GetComponent<GameManager>().MinimapBg.GetComponent<Image>().enabled = true;
-            GetComponent<GameManager>().MinimapMask.SetActive(true);
+            MinimapBg.GetComponent<Image>().enabled = true;
+            MinimapMask.SetActive(true);
             Levels.transform.Find("Level" + currentLevel).gameObject.SetActive(true);
             GameObject.Find("MusicManager").GetComponent<MusicManager>().changeMusic();
         }
